@@ -5,7 +5,6 @@ using ESRI.ArcGIS;
 using ESRI.ArcGIS.ADF.CATIDs;
 using ESRI.ArcGIS.ADF;
 using ESRI.ArcGIS.Framework;
-using ESRI.ArcGIS.System;
 using ESRI.ArcGIS.DataSourcesRaster;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Carto;
