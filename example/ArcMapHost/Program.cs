@@ -59,7 +59,7 @@ namespace ArcMapHost
                 Console.WriteLine("No layer was added to the focus map.");
                 return 0;
             }
-            foreach (ILayer layer in map.Layers.ToArray())
+            foreach (ILayer layer in map.Layers)
             {
                 Print("Layer", layer);
                 Draw(layer);
