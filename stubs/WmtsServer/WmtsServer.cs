@@ -20,6 +20,8 @@ namespace WmtsServer
         public const string Corner = "20037508.3427892";
         /// <summary>Identifier and title of each layer.</summary>
         public static readonly string[][] Layers = { new[] { "streets", "Streets" }, new[] { "terrain", "Terrain" } };
+        /// <summary>Held while a tile is drawn: libgdiplus draws text on one thread at a time.</summary>
+        private static readonly object Drawing = new object();
 
         public static void Main(string[] args)
         {
@@ -40,7 +42,8 @@ namespace WmtsServer
                     HttpListenerContext context;
                     try { context = listener.GetContext(); }
                     catch (HttpListenerException) { return; }
-                    ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                    // A client that closes its connection early costs only its own answer.
+                    ThreadPool.QueueUserWorkItem(_ => { try { Answer(context); } catch (IOException) { } catch (HttpListenerException) { } });
                 }
             }) { IsBackground = true }.Start();
             return listener;
@@ -59,7 +62,8 @@ namespace WmtsServer
             }
             else if (path.StartsWith("/wmts/tile/"))
             {
-                body = Tile(path.Substring("/wmts/tile/".Length).Split('/'));
+                lock (Drawing)
+                    body = Tile(path.Substring("/wmts/tile/".Length).Split('/'));
                 response.ContentType = "image/png";
                 response.AddHeader("Expires", DateTime.UtcNow.AddHours(1).ToString("r"));
             }

@@ -86,6 +86,12 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.Tests
                 double[] world = File.ReadAllLines(tile.name + ".pgw").Select(l => double.Parse(l, CultureInfo.InvariantCulture)).ToArray();
                 Assert.Equal(new[] { size / 256, 0, 0, -size / 256, left, top }, world, new Close());
             }
+
+            // While they are fresh, the same view is drawn again from the cache files, which stay as they were.
+            var written = names.SelectMany(t => new[] { t.name + ".png", t.name + ".pgw" }).ToDictionary(f => f, File.GetLastWriteTimeUtc);
+            display = Draw(layer);
+            Assert.Equal(names.Select(t => t.name + ".png").OrderBy(n => n), display.Drawn.Select(d => d.Key).OrderBy(n => n));
+            Assert.All(written, f => Assert.Equal(f.Value, File.GetLastWriteTimeUtc(f.Key)));
         }
 
         private class Close : System.Collections.Generic.IEqualityComparer<double>
