@@ -29,10 +29,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
         {
             evAbstract = "";
         }
-        public Abstract(string evAbstract)
-        {
-            this.evAbstract = evAbstract;
-        }
 
         #endregion
 

@@ -29,10 +29,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
         {
             evAccessConstraints = "";
         }
-        public AccessConstraints(string evAccessConstraints)
-        {
-            this.evAccessConstraints = evAccessConstraints;
-        }
 
         #endregion
 

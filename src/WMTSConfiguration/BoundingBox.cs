@@ -24,13 +24,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
             aCrs = "";
         }
 
-        public BoundingBox(LowerCorner ceLowerCorner, UpperCorner ceUpperCorner, string aCrs)
-        {
-            this.ceLowerCorner = ceLowerCorner;
-            this.ceUpperCorner = ceUpperCorner;
-            this.aCrs = aCrs;
-        }
-
         /// <summary>
         /// A missing box is not an error: it resets all three fields and returns true. Only a null
         /// parent or a corner that fails to load returns false.

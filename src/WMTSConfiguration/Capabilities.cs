@@ -81,15 +81,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
             ceContents = new Contents();
             ceServiceMetadataURL = new ServiceMetadataURL();
         }
-        public Capabilities(ServiceIdentification ceServiceIdentification, ServiceProvider ceServiceProvider,
-            OperationsMetadata ceOperationsMetadata, Contents ceContents, ServiceMetadataURL ceServiceMetadataURL)
-        {
-            this.ceServiceIdentification = ceServiceIdentification;
-            this.ceServiceProvider = ceServiceProvider;
-            this.ceOperationsMetadata = ceOperationsMetadata;
-            this.ceContents = ceContents;
-            this.ceServiceMetadataURL = ceServiceMetadataURL;
-        }
 
         #endregion
 

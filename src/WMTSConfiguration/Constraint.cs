@@ -58,16 +58,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
             aName = "";
             celValue = new List<Value>();
         }
-        public Constraint(string aName, Value[] celValue)
-        {
-            this.aName = aName;
-            this.celValue = new List<Value>();
-            if (celValue != null)
-            {
-                foreach (var v in celValue)
-                    this.celValue.Add(v);
-            }
-        }
 
         #endregion
 

@@ -29,10 +29,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
         {
             evContactInfo = "";
         }
-        public ContactInfo(string evContactInfo)
-        {
-            this.evContactInfo = evContactInfo;
-        }
 
         #endregion
 

@@ -58,16 +58,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
             celLayer = new List<Layer>();
             ceTileMatrixSet = new TileMatrixSet();
         }
-        public Contents(Layer[] celLayer, TileMatrixSet ceTileMatrixSet)
-        {
-            this.celLayer = new List<Layer>();
-            if (celLayer != null)
-            {
-                foreach (var v in celLayer)
-                    this.celLayer.Add(v);
-            }
-            this.ceTileMatrixSet = ceTileMatrixSet;
-        }
 
         #endregion
 

@@ -29,10 +29,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
         {
             ceHTTP = new HTTP();
         }
-        public DCP(HTTP ceHTTP)
-        {
-            this.ceHTTP = ceHTTP;
-        }
 
         #endregion
 
