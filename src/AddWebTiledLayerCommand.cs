@@ -130,6 +130,8 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
             AddWebTiledLayerForm form = new AddWebTiledLayerForm();
 
             DialogResult dr = form.ShowDialog();
+            // The chosen values stay readable in the form's fields after it is disposed.
+            form.Dispose();
 
             if (dr != DialogResult.OK)
                 return;

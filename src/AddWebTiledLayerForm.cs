@@ -134,16 +134,19 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                     // settings.
                     req.Proxy = WebRequest.GetSystemWebProxy();
 
-                    WebResponse webResponse = req.GetResponse();
-                    System.IO.Stream responseStream = webResponse.GetResponseStream();
-                    // The response is always decoded as UTF-8, regardless of any charset the
-                    // server sends.
-                    Encoding encCodePage = Encoding.GetEncoding("utf-8");
-                    StreamReader streamReader = new StreamReader(responseStream, encCodePage);
-                    string sourceOfPage = streamReader.ReadToEnd();
-                    // Close and Clean up the StreamReader
-                    streamReader.Close();
-                    webResponse.Close();
+                    string sourceOfPage;
+                    using (WebResponse webResponse = req.GetResponse())
+                    {
+                        System.IO.Stream responseStream = webResponse.GetResponseStream();
+                        // The response is always decoded as UTF-8, regardless of any charset the
+                        // server sends.
+                        Encoding encCodePage = Encoding.GetEncoding("utf-8");
+                        StreamReader streamReader = new StreamReader(responseStream, encCodePage);
+                        sourceOfPage = streamReader.ReadToEnd();
+                        // Close and Clean up the StreamReader
+                        streamReader.Close();
+                        webResponse.Close();
+                    }
 
                     capabilities = new WMTSConfiguration.Capabilities();
                     capabilities.Load(sourceOfPage);

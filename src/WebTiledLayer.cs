@@ -265,14 +265,16 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
             {
                 WebRequest req = WebRequest.Create(wmtsURL);
                 req.Proxy = WebRequest.GetSystemWebProxy();
-                WebResponse response = req.GetResponse();
-
-                Stream stream = response.GetResponseStream();
-                Encoding encoding = System.Text.Encoding.GetEncoding("utf-8");
-                StreamReader reader = new StreamReader(stream, encoding);
-                string retString = reader.ReadToEnd();
-                reader.Close();
-                response.Close();
+                string retString;
+                using (WebResponse response = req.GetResponse())
+                {
+                    Stream stream = response.GetResponseStream();
+                    Encoding encoding = System.Text.Encoding.GetEncoding("utf-8");
+                    StreamReader reader = new StreamReader(stream, encoding);
+                    retString = reader.ReadToEnd();
+                    reader.Close();
+                    response.Close();
+                }
 
                 wmts = retString;
                 wmtsLoaded = true;
@@ -361,9 +363,10 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                         {
                             epsg = crs;
                         }
-                        // A code that is not numeric throws here, outside the try block that
-                        // covers loading.
-                        int iEpsg = Convert.ToInt32(epsg, 10);
+                        // A code that is not numeric, such as CRS84, leaves 0, which neither
+                        // factory below accepts.
+                        int iEpsg;
+                        int.TryParse(epsg, out iEpsg);
                         // Initializing spatial reference from epsg
                         ISpatialReferenceFactory srf2 = new SpatialReferenceEnvironmentClass();
                         ISpatialReference sr = null;
@@ -518,12 +521,12 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                     }
                 }
                 #region Draw Data From Web Service
-                if (map != null)
+                if (map != null && usedLayer != null && usedTileMatrixSet != null)
                 {                    
                     // if scale of map is in valid scale range find best matching tiles
-                    if (double.IsNaN(minimumScale) || minimumScale == 0 || map.MapScale >= minimumScale)
+                    if (double.IsNaN(minimumScale) || minimumScale == 0 || map.MapScale <= minimumScale)
                     {
-                        if (double.IsNaN(maximumScale) || maximumScale == 0 || map.MapScale <= maximumScale)
+                        if (double.IsNaN(maximumScale) || maximumScale == 0 || map.MapScale >= maximumScale)
                         {
                             // init measurements for image size and DPI
                             // when chosing a tile layer make sure it was made with consistent screen DPI values, for instance, measurements for 
@@ -770,16 +773,33 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                                                         }
                                                         Stream outstream = urlResp.GetResponseStream();
                                                         FileStream outstreamFile = System.IO.File.Create(cachedPath + cachedFile);
-                                                        outstream.CopyTo(outstreamFile);
+                                                        try
+                                                        {
+                                                            outstream.CopyTo(outstreamFile);
+                                                        }
+                                                        catch
+                                                        {
+                                                            // a partial tile must not stay in the cache
+                                                            outstreamFile.Close();
+                                                            System.IO.File.Delete(cachedPath + cachedFile);
+                                                            throw;
+                                                        }
                                                         outstreamFile.Close();
+                                                        // File.Create keeps the creation time of a file it overwrites
+                                                        System.IO.File.SetCreationTime(cachedPath + cachedFile, DateTime.Now);
                                                         // get extent of current tile and save calculations to cached attr-info-file (is identical to .wld or .pgw)
                                                         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                                                         req.Proxy = WebRequest.GetSystemWebProxy();
-                                                        HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
-                                                        imgCachedImg = System.Drawing.Image.FromStream(resp.GetResponseStream());
-                                                        int tileW = imgCachedImg.Width;
-                                                        int tileH = imgCachedImg.Height;
-                                                        resp.Close();
+                                                        int tileW;
+                                                        int tileH;
+                                                        using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+                                                        {
+                                                            imgCachedImg = System.Drawing.Image.FromStream(resp.GetResponseStream());
+                                                            tileW = imgCachedImg.Width;
+                                                            tileH = imgCachedImg.Height;
+                                                            imgCachedImg.Dispose();
+                                                            resp.Close();
+                                                        }
                                                         // The per-pixel size is the tile's ground width
                                                         // divided by its pixel count. For example, 358.4 /
                                                         // 256 = 1.4.
@@ -790,12 +810,12 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                                                         // pixel size because rows run downward, and then the
                                                         // upper-left x and y.
                                                         StreamWriter writer = new StreamWriter(cachedPath + cachedAttrInfo, false);
-                                                        writer.WriteLine(pixW.ToString());
+                                                        writer.WriteLine(pixW.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                                         writer.WriteLine("0.0");
                                                         writer.WriteLine("0.0");
-                                                        writer.WriteLine((pixH * -1).ToString());
-                                                        writer.WriteLine(tileLeft.ToString());
-                                                        writer.WriteLine(tileTop.ToString());
+                                                        writer.WriteLine((pixH * -1).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                        writer.WriteLine(tileLeft.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                        writer.WriteLine(tileTop.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                                         writer.Flush();
                                                         writer.Close();
                                                     }

@@ -47,9 +47,9 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
             {
                 if (value != null)
                 {
-                    // Assigning again replaces the count but appends to the existing entries
-                    // instead of clearing them.
+                    // Assigning again replaces both the count and the entries.
                     this.countLSM = new IntLoadSaveManager(stream, value.Count);
+                    this.actValueLSMList = new List<ObjectLoadSaveManager>();
 
                     foreach (T actMember in value)
                     {
@@ -107,13 +107,14 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
         /// <param name="value">the the list of elements itself.</param>
         public ListLoadSaveManager(IVariantStream stream, List<T> value)
         {
-            // An empty list saves a count of 0 and creates no entry list, so Save writes nothing
-            // for it.
+            // An empty list saves a count of 0 and an empty entry list, so Save writes the count
+            // alone for it.
             this.stream = stream;
           
             if (value != null)
             {
                 this.countLSM = new IntLoadSaveManager(this.stream, value.Count);
+                this.actValueLSMList = new List<ObjectLoadSaveManager>();
 
                 foreach (T actMember in value)
                 {
@@ -134,13 +135,12 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
         /// </summary>
         public override void Load()
         {
-            // Loading appends to any existing entries and reads the count from the stream before
+            // Loading replaces any existing entries and reads the count from the stream before
             // reading the items.
             if (this.countLSM == null)
                 this.countLSM = new IntLoadSaveManager(this.stream);
 
-            if (this.actValueLSMList == null)
-                this.actValueLSMList = new List<ObjectLoadSaveManager>();
+            this.actValueLSMList = new List<ObjectLoadSaveManager>();
 
             if (this.countLSM != null && this.actValueLSMList != null)
             {

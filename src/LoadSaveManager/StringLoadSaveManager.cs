@@ -16,7 +16,7 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
         {
             get
             {
-                return this.value.ToString();
+                return this.value == null ? null : this.value.ToString();
             }
             set
             {

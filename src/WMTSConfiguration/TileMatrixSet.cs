@@ -193,6 +193,7 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
                     #region CELTileMatrix Element
                     // Every TileMatrix child is kept, in document order, which callers can rely on
                     // when matching zoom levels.
+                    celTileMatrix = new List<TileMatrix>();
                     var xa = from x in thisElement.Elements()
                              where x.Name.LocalName == "TileMatrix"
                              select x;
@@ -203,8 +204,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
                         TileMatrix ceTileMatrix = new TileMatrix();
                         if (!ceTileMatrix.Load(x))
                             return false;
-                        // Appends to the existing list without clearing it, so loading twice into
-                        // the same instance keeps the earlier matrices as well.
                         celTileMatrix.Add(ceTileMatrix);
                         #endregion
                     }

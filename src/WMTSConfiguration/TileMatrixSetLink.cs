@@ -97,8 +97,8 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
                              where x.Name.LocalName == "TileMatrixSet"
                              select x;
 
-                    // Appends one entry per TileMatrixSet child; repeated loads add to the list
-                    // rather than replacing it.
+                    // Keeps one entry per TileMatrixSet child; a repeated load replaces the list.
+                    celTileMatrixSet = new List<TileMatrixSetElement>();
                     foreach (var x in xa)
                     {
                         #region ceTileMatrixSetElement

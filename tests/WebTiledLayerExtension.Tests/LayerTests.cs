@@ -48,6 +48,14 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.Tests
             layer = Layer(new Uri(file).AbsoluteUri, "streets", 5000, 500);
             Assert.True(layer.Connect());
             Assert.Equal(4326, Assert.IsType<GeographicCoordinateSystemClass>(((IGeoDataset)layer).SpatialReference).FactoryCode);
+
+            // A CRS without a numeric code leaves the spatial reference unknown and the extent unset.
+            File.WriteAllText(file, Wmts.Capabilities().Replace("urn:ogc:def:crs:EPSG::3857", "urn:ogc:def:crs:OGC:1.3:CRS84"));
+            layer = Layer(new Uri(file).AbsoluteUri, "streets", 5000, 500);
+            Assert.True(layer.Connect());
+            Assert.True(layer.Valid);
+            Assert.IsType<UnknownCoordinateSystemClass>(((IGeoDataset)layer).SpatialReference);
+            Assert.Null(layer.Extent);
             File.Delete(file);
 
             layer = Layer(Wmts.CapabilitiesUrl, "rivers", 5000, 500);
@@ -74,7 +82,18 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.Tests
             WebTiledLayer layer = Layer(Wmts.CapabilitiesUrl, "streets", 5000, 400);
             layer.Connect();
 
-            DisplayClass display = Draw(layer);
+            // World files are written with a point for decimals whatever the culture.
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            DisplayClass display;
+            try
+            {
+                display = Draw(layer);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.Equal(16, display.Drawn.Count);
             foreach (var tile in names)
@@ -128,9 +147,17 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.Tests
             layer.FocusMapName = "Other";
             Assert.Empty(Draw(layer).Drawn);
 
+            // The minimum scale is the largest denominator drawn, the maximum the smallest.
             layer.FocusMapName = "Layers";
             layer.MinimumScale = 1000;
-            layer.MaximumScale = 2000;
+            layer.MaximumScale = 10000;
+            Assert.Empty(Draw(layer).Drawn);
+            layer.MinimumScale = 10000;
+            layer.MaximumScale = 1000;
+            Assert.NotEmpty(Draw(layer).Drawn);
+
+            layer = Layer("http://127.0.0.1:" + Wmts.FreePort() + "/wmts/WMTSCapabilities.xml", "streets", 5000, 1);
+            Assert.False(layer.Connect());
             Assert.Empty(Draw(layer).Drawn);
         }
 

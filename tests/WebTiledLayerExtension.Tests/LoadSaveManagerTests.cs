@@ -73,11 +73,44 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.Tests
             new ListLoadSaveManager<object>(stream, items).Save();
             Assert.Equal(new object[] { "2", "a", 7 }, new[] { stream.Read(), stream.Read(), stream.Read() });
 
-            stream = Stream("2", "a", 7, "after");
+            stream = Stream("2", "a", 7, "1", "b", "after");
             var load = new ListLoadSaveManager<object>(stream);
             load.Load();
             Assert.Equal(items, load.Value);
+            load.Load();
+            Assert.Equal(new List<object> { "b" }, load.Value);
             Assert.Equal("after", stream.Read());
+        }
+
+        [Fact]
+        public void A_list_assigned_again_or_empty_saves_only_its_own_entries()
+        {
+            IVariantStream stream = new VariantStreamClass();
+            var list = new ListLoadSaveManager<object>(stream, new List<object> { "a", "b" });
+            list.Value = new List<object> { "c" };
+            Assert.Equal(new List<object> { "c" }, list.Value);
+            list.Save();
+            new ListLoadSaveManager<object>(stream, new List<object>()).Save();
+            new IntLoadSaveManager(stream, 5).Save();
+
+            var load = new ListLoadSaveManager<object>(stream);
+            load.Load();
+            Assert.Equal(new List<object> { "c" }, load.Value);
+            load = new ListLoadSaveManager<object>(stream);
+            load.Load();
+            Assert.Empty(load.Value);
+            Assert.Equal("5", stream.Read());
+        }
+
+        [Fact]
+        public void A_string_not_loaded_or_saved_as_null_reads_as_null()
+        {
+            var load = new StringLoadSaveManager(Stream(null, "x"));
+            Assert.Null(load.Value);
+            load.Load();
+            Assert.Null(load.Value);
+            load.Load();
+            Assert.Equal("x", load.Value);
         }
     }
 }
