@@ -145,7 +145,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                         sourceOfPage = streamReader.ReadToEnd();
                         // Close and Clean up the StreamReader
                         streamReader.Close();
-                        webResponse.Close();
                     }
 
                     capabilities = new WMTSConfiguration.Capabilities();

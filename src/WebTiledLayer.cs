@@ -273,7 +273,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                     StreamReader reader = new StreamReader(stream, encoding);
                     retString = reader.ReadToEnd();
                     reader.Close();
-                    response.Close();
                 }
 
                 wmts = retString;
@@ -798,7 +797,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                                                             tileW = imgCachedImg.Width;
                                                             tileH = imgCachedImg.Height;
                                                             imgCachedImg.Dispose();
-                                                            resp.Close();
                                                         }
                                                         // The per-pixel size is the tile's ground width
                                                         // divided by its pixel count. For example, 358.4 /

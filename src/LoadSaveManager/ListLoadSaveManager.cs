@@ -55,9 +55,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
                     {
                         ObjectLoadSaveManager actMemberLsMan = new ObjectLoadSaveManager(this.stream, actMember);
 
-                        if (this.actValueLSMList == null)
-                            this.actValueLSMList = new List<ObjectLoadSaveManager>();
-
                         this.actValueLSMList.Add(actMemberLsMan);
                     }
                 }
@@ -119,9 +116,6 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
                 foreach (T actMember in value)
                 {
                     ObjectLoadSaveManager actMemberLsMan = new ObjectLoadSaveManager(this.stream, actMember);
-
-                    if (this.actValueLSMList == null)
-                        this.actValueLSMList = new List<ObjectLoadSaveManager>();
 
                     this.actValueLSMList.Add(actMemberLsMan);
                 }
