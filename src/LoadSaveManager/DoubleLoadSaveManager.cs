@@ -22,16 +22,16 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.LoadSaveManager
                 // Probes the current culture. If "12,5" parses as 12.5, the comma is the decimal
                 // separator, so any '.' is turned into ','; otherwise any ',' is turned into '.'.
                 // This lets "3.5" and "3,5" both load under either culture.
-                char decimalTrans = ',';
-                char decimalTarget = '.';
+                char decChar = ',';
+                char groupChar = '.';
 
                 if (Convert.ToDouble("12,5") != 12.5)
                 {
-                    decimalTrans = '.';
-                    decimalTarget = ',';
+                    decChar = '.';
+                    groupChar = ',';
                 }
 
-                return Convert.ToDouble(this.value.ToString().Replace(decimalTarget, decimalTrans));
+                return Convert.ToDouble(this.value.ToString().Replace(groupChar, decChar));
             }
             set 
             {

@@ -93,21 +93,21 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
             {
                 //获取evScaleDenominator值
 
-                char tempTrans = ',';
-                char tempVariable = '.';
+                char decChar = ',';
+                char groupChar = '.';
                 // This probes the current culture. If "12,5" parses as 125, the comma is a group
                 // separator and '.' is the decimal mark, so commas in the text become dots.
                 // Otherwise dots become commas. For example, under a comma-decimal culture
                 // "279541132.0143589" becomes "279541132,0143589" before parsing.
                 if (Convert.ToDouble("12,5") == 125)
                 {
-                    tempTrans = '.';
-                    tempVariable = ',';
+                    decChar = '.';
+                    groupChar = ',';
                 }
                 try
                 {
                     //获取Layer中evScaleDenominator标签的值
-                    evScaleDenominator = System.Convert.ToDouble(thisElement.Value.Replace(tempVariable,tempTrans));
+                    evScaleDenominator = System.Convert.ToDouble(thisElement.Value.Replace(groupChar,decChar));
                 }
                 catch
                 {
