@@ -173,8 +173,7 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
             try
             {
                 // Any failure to open the cache folder as a raster workspace is reported as null.
-                IRasterWorkspace2 rasterWorkspace = workspacefactory.OpenFromFile(sPath, 0) as IRasterWorkspace2;
-                return rasterWorkspace;
+                return workspacefactory.OpenFromFile(sPath, 0) as IRasterWorkspace2;
             }
             catch
             {
@@ -352,11 +351,11 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                         // This takes the text after the last colon. For example,
                         // "urn:ogc:def:crs:EPSG::3857" gives "3857", and a bare "3857" is used as
                         // it stands.
-                        int lastSlashIndex = crs.LastIndexOf(':');
+                        int lastColonIndex = crs.LastIndexOf(':');
                         string epsg = "";
-                        if (lastSlashIndex >= 0)
+                        if (lastColonIndex >= 0)
                         {
-                            epsg = crs.Substring(lastSlashIndex + 1);
+                            epsg = crs.Substring(lastColonIndex + 1);
                         }
                         else
                         {
@@ -367,13 +366,13 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                         int iEpsg;
                         int.TryParse(epsg, out iEpsg);
                         // Initializing spatial reference from epsg
-                        ISpatialReferenceFactory srf2 = new SpatialReferenceEnvironmentClass();
+                        ISpatialReferenceFactory srf = new SpatialReferenceEnvironmentClass();
                         ISpatialReference sr = null;
                         try
                         {
                             // The geographic factory is tried first. If the code is not a
                             // geographic one, the projected factory is tried next.
-                            sr = srf2.CreateGeographicCoordinateSystem(iEpsg);
+                            sr = srf.CreateGeographicCoordinateSystem(iEpsg);
                         }
                         catch
                         {
@@ -384,7 +383,7 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                         {
                             try
                             {
-                                sr = srf2.CreateProjectedCoordinateSystem(iEpsg);
+                                sr = srf.CreateProjectedCoordinateSystem(iEpsg);
                             }
                             catch
                             {
@@ -397,7 +396,7 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                         if (sr != null)
                         {
                             spatialReference = sr;
-                            // find min/max-coordinates for bounding box (first for Layer, second for TextMatrixSet)
+                            // find min/max-coordinates for bounding box (first for Layer, second for TileMatrixSet)
                             BoundingBox ebb = null;
                             // This uses the same precedence as for the CRS: the layer's box first,
                             // then the tile matrix set's box. Here the corner strings must be
@@ -801,8 +800,8 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension
                                                         // The per-pixel size is the tile's ground width
                                                         // divided by its pixel count. For example, 358.4 /
                                                         // 256 = 1.4.
-                                                        double pixW = tileDistance / Convert.ToDouble(tileW);
-                                                        double pixH = tileDistance / Convert.ToDouble(tileH);
+                                                        double pixW = tileDistance / tileW;
+                                                        double pixH = tileDistance / tileH;
                                                         // These are the six world-file lines: the x pixel
                                                         // size, two zero rotation terms, the negative y
                                                         // pixel size because rows run downward, and then the
