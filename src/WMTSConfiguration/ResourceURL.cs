@@ -80,12 +80,12 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
         /// 带参数的构造函数，构造获得指定参数值的ResourceURL对象
         /// </summary>
         /// <param name="aFormat">format属性</param>
-        /// <param name="aName">template属性</param>
+        /// <param name="aTemplate">template属性</param>
         /// <param name="aResourceType">resourceType属性</param>
-        public ResourceURL(String aFormat, String aName, String aResourceType)
+        public ResourceURL(String aFormat, String aTemplate, String aResourceType)
         {
             this.aFormat = aFormat;
-            this.aTemplate = aName;
+            this.aTemplate = aTemplate;
             this.aResourceType = aResourceType;
         }
         #endregion

@@ -94,8 +94,7 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
                         // so a namespaced isDefault is not found and counts as false.
                         var xa = from y in thisElement.Attributes("isDefault")
                                  select y;
-                        XAttribute x = (from y in xa
-                                        select y).First();
+                        XAttribute x = xa.First();
                         // Case-insensitive: "true" and "TRUE" both give true; any other text, or a
                         // missing attribute, gives false.
                         aIsDefault = x.Value.ToUpper() == "TRUE";
