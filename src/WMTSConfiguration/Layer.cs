@@ -273,13 +273,13 @@ namespace BraleMex.ArcGIS.WebTiledLayerExtension.WMTSConfiguration
             //判断所传值是否合格性,如不符则直接返回
             if (thisElement == null)
             {
-                // Each part below is replaced by a new object before its own Load runs, so values
-                // from an earlier Load do not remain. The parts are loaded in a fixed order, and
-                // the first part that returns false stops Load; parts after it keep their previous
-                // objects.
                 return false;
             }
 
+            // Each part below is replaced by a new object before its own Load runs, so values
+            // from an earlier Load do not remain. The parts are loaded in a fixed order, and
+            // the first part that returns false stops Load; parts after it keep their previous
+            // objects.
             //ows:Title的赋值
             this.ceTitle = new Title();
             {
